@@ -132,7 +132,6 @@ public class FrontTire_Script : MonoBehaviour
 	public void chairUpWait()
 	{
 		saveLevelValue();
-		PlayerPrefs.SetString ("Level", PlayerPrefs.GetString ("Level") + "," + (StaticVariables.levelNo+1));
 		StaticVariables.isLevelComp = true;
 		Destroy (level);
 	}

@@ -14,6 +14,7 @@ public class Level_Script : MonoBehaviour
 	AudioSource audio1,audio2;
 	private GameObject[] particalObject;
 	private GameObject[] pauseButtonObj;
+	float elapsed;
 	
 	// Use this for initialization
 	void Start ()
@@ -68,6 +69,14 @@ public class Level_Script : MonoBehaviour
 			audio1.Stop ();
 		}
 		
+		// The run's elapsed time, in scaled time so a pause stops it, until the level is clear or the bike has blasted.
+		if (!StaticVariables.isLevelClear && !StaticVariables.isBikeBlast)
+		{
+			elapsed += Time.deltaTime;
+			StaticVariables.min = (int)elapsed / 60;
+			StaticVariables.second = (int)elapsed % 60;
+		}
+
 		if(colliderBody_Script.isPlayerDestroy)
 		{
 			colliderBody_Script.isPlayerDestroy =false;
