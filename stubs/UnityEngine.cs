@@ -255,8 +255,15 @@ namespace UnityEngine
 		internal static void Call(object target, string methodName, params object[] args)
 		{
 			var method = target.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-			if (method != null)
-				method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : args, null);
+			// As in Unity, an exception in a script is logged and the loop goes on.
+			try
+			{
+				method?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : args, null);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine($"exception in {target.GetType().Name}.{methodName}: {e.Message}");
+			}
 		}
 	}
 
