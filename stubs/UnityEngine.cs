@@ -281,7 +281,7 @@ namespace UnityEngine
 		}
 
 		public static Object Load(string path) => assets.TryGetValue(path, out var asset) ? asset : null;
-		public static Object Load(string path, Type systemTypeInstance) => systemTypeInstance.IsInstanceOfType(Load(path)) ? Load(path) : null;
+		public static Object Load(string path, Type systemTypeInstance) => Load(path) is var asset && systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
 	}
 
 	public static class Application
