@@ -4,11 +4,13 @@ public class Game_Over_Script : MonoBehaviour {
 
     public Text levelText,timeValue;
 
-    float screenWidth = Screen.width;
-    float screenHeight = Screen.height;
+    float screenWidth;
+    float screenHeight;
     float propostionalValue = .03f;
     void Start()
     {
+        screenWidth = Screen.width;
+        screenHeight = Screen.height;
         setFontSize();
         setValue();
     }

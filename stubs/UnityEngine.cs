@@ -88,7 +88,10 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component, new()
 		{
-			var component = new T { gameObject = this };
+			Screen.constructing = true;
+			var component = new T();
+			Screen.constructing = false;
+			component.gameObject = this;
 			components.Add(component);
 			return component;
 		}
@@ -308,7 +311,10 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 1280, height = 720;
+		// As Unity, the size is refused to a behaviour's constructor and field initializers.
+		internal static bool constructing;
+		public static int width => constructing ? throw new InvalidOperationException("Screen.width is not allowed in a MonoBehaviour constructor or field initializer") : 1280;
+		public static int height => constructing ? throw new InvalidOperationException("Screen.height is not allowed in a MonoBehaviour constructor or field initializer") : 720;
 		public static ScreenOrientation orientation;
 	}
 

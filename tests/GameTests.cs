@@ -247,6 +247,7 @@ public class GameTests
 		Assert.Contains("ad: interstitial shown", Run("wait 2.1"));
 		Assert.Null(Level());
 		Assert.Equal(new[] { "Level 3", "Score 0" }, Shown("Fail Dialog").GetComponentsInChildren<Text>().Select(t => t.text));
+		Assert.All(Shown("Fail Dialog").GetComponentsInChildren<Text>(), t => Assert.Equal(38, t.fontSize));
 	}
 
 	[Fact]
