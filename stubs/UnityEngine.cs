@@ -88,9 +88,10 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component, new()
 		{
+			T component;
 			Screen.constructing = true;
-			var component = new T();
-			Screen.constructing = false;
+			try { component = new T(); }
+			finally { Screen.constructing = false; }
 			component.gameObject = this;
 			components.Add(component);
 			return component;
@@ -313,8 +314,10 @@ namespace UnityEngine
 	{
 		// As Unity, the size is refused to a behaviour's constructor and field initializers.
 		internal static bool constructing;
-		public static int width => constructing ? throw new InvalidOperationException("Screen.width is not allowed in a MonoBehaviour constructor or field initializer") : 1280;
-		public static int height => constructing ? throw new InvalidOperationException("Screen.height is not allowed in a MonoBehaviour constructor or field initializer") : 720;
+		public static int width => Size("width", 1280);
+		public static int height => Size("height", 720);
+		static int Size(string name, int value) =>
+			constructing ? throw new InvalidOperationException($"Screen.{name} is not allowed in a MonoBehaviour constructor or field initializer") : value;
 		public static ScreenOrientation orientation;
 	}
 
