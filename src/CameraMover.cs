@@ -5,11 +5,11 @@ using UnityEngine;
 /// while it is above the camera's starting height; otherwise y is held at a fixed value.
 /// </summary>
 public class CameraMover : MonoBehaviour {
-	private float	f;
+	private float	startHeight;
 	void Start()
 	{
 		// The starting height is read once and used as the vertical threshold.
-		f = this.transform.position.y;
+		startHeight = this.transform.position.y;
 	}
 
 	void FixedUpdate ()
@@ -21,15 +21,15 @@ public class CameraMover : MonoBehaviour {
 		if(StaticVariables.camFellowBody.position.x<StaticVariables.cameraEndPoint){
 		if(StaticVariables.camFellowBody.position.x > -17.8f)
 		{
-			float i = 0.0f;
-            if(StaticVariables.camFellowBody.position.y > f)
+			float y = 0.0f;
+            if(StaticVariables.camFellowBody.position.y > startHeight)
             {
-				i = StaticVariables.camFellowBody.position.y;
+				y = StaticVariables.camFellowBody.position.y;
             }else
             {
-				i = -0.9892097f;
+				y = -0.9892097f;
             }
-			this.transform.position = new Vector3(StaticVariables.camFellowBody.position.x,i , this.transform.position.z);
+			this.transform.position = new Vector3(StaticVariables.camFellowBody.position.x,y , this.transform.position.z);
 		}
 	   }
 	}
