@@ -27,18 +27,18 @@ public class Coin_Script : MonoBehaviour
 				if (StaticVariables.currentCoin != this.gameObject)
 				{
 					StaticVariables.currentCoin = this.gameObject;
-					StaticVariables.bounceCounter++;
+					StaticVariables.coinCounter++;
 				}
 			} else
 			{
 				StaticVariables.currentCoin = this.gameObject;
-				StaticVariables.bounceCounter++;
+				StaticVariables.coinCounter++;
 			}
 			
 			
 			
 			StaticVariables.currentCoin = this.gameObject;
-			text.text = setTimeFormate (StaticVariables.bounceCounter);
+			text.text = setCoinFormat (StaticVariables.coinCounter);
 			this.transform.localScale = new Vector3 (.8f, .8f, .8f);
 			// FrontTire_Script polls this flag, plays the coin sound and clears it.
 			StaticVariables.isSoundPlay = true;
@@ -50,14 +50,14 @@ public class Coin_Script : MonoBehaviour
 	/// <summary>
 	/// Pads to two digits, e.g. 7 gives "07" and 12 gives "12".
 	/// </summary>
-	string setTimeFormate (int time)
+	string setCoinFormat (int coins)
 	{
 		
-		if (time <= 9)
+		if (coins <= 9)
 		{
-			return "0" + time;
+			return "0" + coins;
 		} else
-			return "" + time;
+			return "" + coins;
 	}
 	
 	IEnumerator MoveObject (Transform thisTransform, Vector3 startPos, Vector3 endPos, float time)

@@ -140,11 +140,11 @@ public class FrontTire_Script : MonoBehaviour
 	{
 		// Score is 1000 minus elapsed seconds, plus 100 per coin. For example, 10 coins in 1 min
 		// 15 s gives 1000-75+1000 = 1925. Best is replaced only by a strictly higher score.
-		int numberOfCoin = StaticVariables.bounceCounter * 100;
+		int coinScore = StaticVariables.coinCounter * 100;
 		int time = StaticVariables.min * 60 + StaticVariables.second;
 		int timeScore = 1000 - time;
 
-		int score = timeScore + numberOfCoin;
+		int score = timeScore + coinScore;
         PlayerPrefs.SetString("Current" + StaticVariables.levelNo, "" + score);
 		// A missing best defaults to "0". A stored value that is not an integer makes int.Parse
 		// throw.
@@ -163,11 +163,11 @@ public class FrontTire_Script : MonoBehaviour
 	void setStars ()
 	{
 		int time = StaticVariables.min * 60 + StaticVariables.second;
-		if (StaticVariables.bounceCounter == StaticVariables.totalCoin && time <= StaticVariables.levelTime)
+		if (StaticVariables.coinCounter == StaticVariables.totalCoin && time <= StaticVariables.levelTime)
 		{
 			saveStar (3);
 		}
-		else if ( StaticVariables.bounceCounter>=(StaticVariables.totalCoin-2) && time <= StaticVariables.levelTime)
+		else if ( StaticVariables.coinCounter>=(StaticVariables.totalCoin-2) && time <= StaticVariables.levelTime)
 		{
 			saveStar (2);
 		} else

@@ -15,12 +15,12 @@ public static class StaticVariables
 	public static bool isBikeIdol = true;
 	public static string isSpeed = "s";
 	public static float breakTorque, cameraEndPoint;
-	public static int bounceCounter, totalCoin, levelTime, min, second;
+	public static int coinCounter, totalCoin, levelTime, min, second;
 	public static Transform camFellowBody;
 
 	public static void level1DefluatValue ()
 	{
-		bounceCounter = 0;
+		coinCounter = 0;
 		currentCoin = null;
 		isBikeBlast = false;
 		isLevelClear = false;

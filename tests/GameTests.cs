@@ -209,9 +209,9 @@ public class GameTests
 		var coin = StaticVariables.levelObject.GetComponentsInChildren<Coin_Script>()[0].gameObject;
 		coin.SendMessage("OnTriggerEnter2D", null);
 		coin.SendMessage("OnTriggerEnter2D", null);
-		Assert.Equal(1, StaticVariables.bounceCounter);
+		Assert.Equal(1, StaticVariables.coinCounter);
 		Run("crash", "coin");
-		Assert.Equal(1, StaticVariables.bounceCounter);
+		Assert.Equal(1, StaticVariables.coinCounter);
 		Assert.Equal("01", Shown("Coin Text").GetComponent<Text>().text);
 	}
 
@@ -323,7 +323,7 @@ public class GameTests
 		Play(2);
 		Run("coin", "click replayBtnScript");
 		Assert.Null(Level());
-		Assert.Equal(0, StaticVariables.bounceCounter);
+		Assert.Equal(0, StaticVariables.coinCounter);
 		Run("wait 2.1");
 		Assert.Equal("Level2(Clone)", Level());
 	}
